@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class LoadMainMenu : MonoBehaviour {
+	
+	void Start () {
+		Application.LoadLevel("Main Menu");
+	}
+}

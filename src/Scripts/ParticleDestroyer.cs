@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class ParticleDestroyer : MonoBehaviour {
+
+	public ParticleSystem particleSystem;
+
+	void Update()
+	{
+		if(!particleSystem.IsAlive())
+		{
+			Destroy(gameObject);
+		}
+			
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+abstract public class Pausable : MonoBehaviour  {
+	abstract public void pause();
+	abstract public void unpause();
+}
