@@ -258,17 +258,19 @@ public class JobTests : Game {
 		Assert.Equal("Bob", text("Top Name 1"));
 		Assert.Equal("76", text("Top Score 3"));
 
+
+		start(1920, 1080);
+		Assert.Equal(new[] { "1200", "Bob\n" + System.DateTime.Now.ToShortDateString() }, new[] { "Top Score 1", "Top Name 1" }.Select(text));
 		for(int i = 0; i < 3; i++) scoreManager.addPlayerToScoreBoard(5000, "Best");
-		Scenes.click("restartGame", "Game Over");
-		foreach(RockThrower t in throwers()) t.pause();
+		toRocks();
 		Engine.wait(95.2f);
 		Assert.NotNull(GameObject.Find("High Score Not Achieved"));
 		Assert.Null(GameObject.Find("Name Entry"));
+		Scenes.click("restartGame", "Game Over");
+		Assert.Equal("0", text("Score"));
+		Engine.wait(95.2f);
 		Scenes.click("quitGame", "Game Over");
 		Assert.Equal("Main Menu", Application.loadedLevelName);
-
-		start(1920, 1080);
-		Assert.Equal("5000", text("Top Score 1"));
 	}
 
 	[Fact]

@@ -12,16 +12,15 @@ public class RuleTests : Game {
 		Assert.Equal(new[] { 120, 76, 23 }, info.getScores());
 		info.addNewPlayer(new PlayerInfo(100, "B", new DateTime(2020, 1, 2)));
 		info.addNewPlayer(new PlayerInfo(200, "A", new DateTime(2020, 1, 2)));
-		info.addNewPlayer(new PlayerInfo(120, "C", new DateTime(2020, 3, 4)));
+		info.addNewPlayer(new PlayerInfo(200, "C", new DateTime(2020, 3, 4)));
 		info.addNewPlayer(new PlayerInfo(50, "D", new DateTime(2020, 1, 2)));
-		Assert.Equal(new[] { 200, 120, 120 }, info.getScores());
-		Assert.Equal("C", info.playerInfo[2].name);
-		info.updatePlayerName(120, "Cee");
+		Assert.Equal(new[] { "A", "C", "Player 1" }, info.playerInfo.Select(p => p.name));
+		info.updatePlayerName(120, "One");
 		info.setPlayerInfo(info.playerInfo);
 		ScoreInfo read = new ScoreInfo();
 		read.initialize();
-		Assert.Equal(new[] { "120", "Cee", "09/14/1985" }, read.playerInfo[1].getStringArray());
-		Assert.Equal(new[] { "120", "C", "03/04/2020" }, read.playerInfo[2].getStringArray());
+		Assert.Equal(new[] { "200", "C", "03/04/2020" }, read.playerInfo[1].getStringArray());
+		Assert.Equal(new[] { "120", "One", "09/14/1985" }, read.playerInfo[2].getStringArray());
 	}
 
 	[Fact]
