@@ -96,7 +96,7 @@ namespace UnityEngine {
 		public bool enabled = true;
 		public bool isTrigger;
 
-		internal bool live { get { return enabled && gameObject.isActive && !gameObject.dead; } }
+		internal bool live { get { return enabled && Engine.running(this); } }
 
 		internal float min (int axis) { return transform.position[axis] - Math.Abs(transform.lossyScale[axis]) / 2; }
 

@@ -82,7 +82,7 @@ namespace UnityEngine {
 			if(Application.next != null) load(Application.next);
 		}
 
-		static bool running (Component c) { return c.gameObject.isActive && !c.gameObject.dead; }
+		internal static bool running (Component c) { return c.gameObject.isActive && !c.gameObject.dead; }
 
 		static void kill (GameObject o) {
 			o.dead = true;
