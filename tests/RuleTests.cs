@@ -103,7 +103,7 @@ public class RuleTests : Game {
 		EfficiencyBar bar = find<EfficiencyBar>("Efficiency Bar");
 		Control control = find<Control>("Control");
 		int[] percentages = { 20, 10, 30, 20, 50 };
-		int[] multipliers = { 0, 0, 10, 15, 20 };
+		int[] multipliers = { 0, 5, 10, 15, 20 };
 		for(int i = 0; i < percentages.Length; i++) {
 			said();
 			bar.changePercentage(percentages[i]);

@@ -61,6 +61,7 @@ public class EfficiencyBar : MonoBehaviour {
 			fiftyPercentTime += Time.deltaTime;
 			twentyFivePercentTime += Time.deltaTime;
 		} else if(efficiencyBarSlider.Value >= 0.25f) {
+			controlScript.setEfficiencyMultiplier(5);
 			twentyFivePercentTime += Time.deltaTime;
 		} else {
 			controlScript.setEfficiencyMultiplier(0);
