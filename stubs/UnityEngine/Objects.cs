@@ -1,5 +1,5 @@
 // Unity stand-in: a plain replacement for the Unity engine that hosts the game's scripts; it is not Unity.
-// The objects, components and messages that the scripts call, with the plain behaviour of ../shared/DESIGN.md.
+// The objects, components and messages that the scripts call, with plain behaviour.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,8 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// One test a job of ../shared/JOBS.md, played through the example's scenes.
-public class JobTests : Game {
+// One test for each thing the game does, played through the example's scenes.
+public class PlayTests : Game {
 	[Fact]
 	public void bootReadsTheDefaultTableLoadsTheMainMenuAndKeepsTheManagers () {
 		Assert.Equal("Main Menu", Application.loadedLevelName);
