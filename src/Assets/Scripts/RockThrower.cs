@@ -44,7 +44,7 @@ public class RockThrower : Pausable {
 
 	public void throwRock (int rockIndex) {
 		timeOfLastThrow = Time.time;
-		((GameObject)Instantiate(rocks[rockIndex], new Vector3(transform.position.x, transform.position.y, transform.position.z) + (transform.right * Random.Range(minX, maxX)), Quaternion.identity)).GetComponent<Rock>().initialize(scoreScript, transform);
+		((GameObject)Instantiate(rocks[rockIndex], transform.position + (transform.right * Random.Range(minX, maxX)), Quaternion.identity)).GetComponent<Rock>().initialize(scoreScript, transform);
 		waitTime = getThrowTime();
 	}
 
